@@ -1,0 +1,14 @@
+using Newtonsoft.Json;
+using Lenovo.VantageService.Utilities.SerializeUtil;
+
+namespace BatteryWidgetAddin.PayloadTypes
+{
+    /// <summary>
+    /// Reports only whether the widget can be used on this machine.
+    /// </summary>
+    public class GetBatteryWidgetCapabilityResponse : Serialization<GetBatteryWidgetCapabilityResponse>
+    {
+        [JsonProperty("IsAvailable")]
+        public bool IsAvailable { get; set; }
+    }
+}

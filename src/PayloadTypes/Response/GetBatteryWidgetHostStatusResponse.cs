@@ -1,0 +1,15 @@
+using Newtonsoft.Json;
+
+using Lenovo.VantageService.Utilities.SerializeUtil;
+
+namespace BatteryWidgetAddin.PayloadTypes.Response
+{
+    /// <summary>
+    /// IsRunning is serialized as a string, not a bool.
+    /// </summary>
+    public sealed class GetBatteryWidgetHostStatusResponse : Serialization<GetBatteryWidgetHostStatusResponse>
+    {
+        [JsonProperty("IsRunning")]
+        public string IsRunning { get; set; }
+    }
+}

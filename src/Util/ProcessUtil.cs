@@ -1,0 +1,199 @@
+using System;
+using System.Diagnostics;
+using Lenovo.VantageService.Utilities.LogUtil;
+using System.IO;
+using Lenovo.CertificateValidation;
+
+namespace BatteryWidgetAddin.Util
+{
+    /// <summary>
+    /// Every method that touches the host checks first that the exe exists and has a valid
+    /// signature.
+    /// </summary>
+    class ProcessUtil
+    {
+        /// <summary>
+        /// Start process
+        /// </summary>
+        /// <param name="strDirectoryPath">dir path</param>
+        /// <param name="strExePath">process path</param>
+        /// <param name="strArg">process parameters</param>
+        /// <returns></returns>
+        public static bool StartProcess(string strDirectoryPath, string strExePath, string strArg = "")
+        {
+            bool bSucceeded = false;
+
+            Logger.Info("[StartProcess] Start Process begin.");
+
+            // Returns false without throwing when a path is blank or missing, or the signature
+            // check fails.
+            if (string.IsNullOrWhiteSpace(strDirectoryPath) || string.IsNullOrWhiteSpace(strExePath))
+            {
+                Logger.Error("[StartProcess] Start process param is error.");
+                return bSucceeded;
+            }
+
+            if (!Directory.Exists(strDirectoryPath))
+            {
+                Logger.Error("[StartProcess] Battery widgit addin host directory path ie not exists.");
+                return bSucceeded;
+            }
+
+            if (!File.Exists(strExePath))
+            {
+                Logger.Error("[StartProcess] Battery widgit addin host execute path ie not exists.");
+                return bSucceeded;
+            }
+            else if (FileValidator.GetTrustStatus(strExePath) != TrustStatus.Valid) //Enable Signature Validator.
+            {
+                Logger.Error("[StartProcess] File Validator get file trust is error.");
+                return bSucceeded;
+            }
+
+            Process processClient = new Process();
+            processClient.StartInfo.FileName = strExePath;
+            processClient.StartInfo.WorkingDirectory = strDirectoryPath;
+            processClient.StartInfo.Arguments = strArg;
+
+            try
+            {
+                // Start can return false, for example when an existing process is reused.
+                // Exceptions are logged and reported as false.
+                bSucceeded = processClient.Start();
+            }
+            catch (Exception ex)
+            {
+                Logger.Error("[StartProcess] Start process exceptin hanppend." + ex.Message);
+            }
+
+            return bSucceeded;
+        }
+
+        /// <summary>
+        /// Kill process by process name.
+        /// </summary>
+        /// <param name="strProcessName">process name</param>
+        public static void KillProcessByName(string strProcessName, string strExePath)
+        {
+            Logger.Info("[KillProcessByName] Kill Process begin.");
+
+            if (string.IsNullOrWhiteSpace(strProcessName) || string.IsNullOrWhiteSpace(strExePath))
+            {
+                Logger.Error("[KillProcessByName] Kill process param is error.]");
+                return;
+            }
+
+            if (!File.Exists(strExePath))
+            {
+                Logger.Error("[KillProcessByName] Battery widgit addin host execute path ie not exists.");
+                return;
+            }
+            else if (FileValidator.GetTrustStatus(strExePath) != TrustStatus.Valid) //Enable Signature Validator.
+            {
+                Logger.Error("[KillProcessByName] File Validator get file trust is error.");
+                return;
+            }
+
+            try
+            {
+                Process currProceses = Process.GetCurrentProcess();
+                Process[] processes = Process.GetProcessesByName(strProcessName);
+                foreach (Process process in processes)
+                {
+                    // Reading MainModule on an inaccessible process throws. The outer catch then
+                    // ends the whole loop, and processes later in the list are not killed.
+                    if (currProceses.SessionId == process.SessionId &&
+                        strExePath == process.MainModule.FileName &&
+                        !process.HasExited)
+                    {
+                        process.Kill();
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                Logger.Error("[KillProcessByName] Kill ProcessByName exceptin hanppend." + ex.Message);
+            }
+
+        }
+
+        /// <summary>
+        /// Get process status by process name.
+        /// </summary>
+        /// <param name="strProcessName">process name</param>
+        /// <returns>0=alive 1=dead; -1=error</returns>
+        public static int GetProcessStatusByName(string strProcessName, string strExePath)
+        {
+            Logger.Info("[GetProcessStatusByName] Get process status begin.");
+            int iRet = -1;
+            if (string.IsNullOrWhiteSpace(strProcessName) || string.IsNullOrWhiteSpace(strExePath))
+            {
+                Logger.Error("[GetProcessStatusByName]Get process status param is error.]");
+                return (int)iRet;
+            }
+
+            if (!File.Exists(strExePath))
+            {
+                Logger.Error("[GetProcessStatusByName] Battery widgit addin host execute path ie not exists.");
+                return (int)iRet;
+            }
+            else if (FileValidator.GetTrustStatus(strExePath) != TrustStatus.Valid) //Enable Signature Validator.
+            {
+                Logger.Error("[KillProcessByName] File Validator get file trust is error.");
+                return (int)iRet;
+            }
+
+            try
+            {
+                // Starts as Dead, so an empty process list reports Dead.
+                iRet = (int)EHostStatus.Dead;
+                Process currProceses = Process.GetCurrentProcess();
+                Process[] processes = Process.GetProcessesByName(strProcessName);
+                foreach (Process process in processes)
+                {
+                    if (currProceses.SessionId == process.SessionId &&
+                        strExePath == process.MainModule.FileName &&
+                        !process.HasExited)
+                    {
+                        iRet = (int)EHostStatus.Alive;
+                        break;
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                Logger.Error("[KillProcessByName] Kill ProcessByName exceptin hanppend." + ex.Message);
+                iRet = (int)EHostStatus.StatusGetError;
+            }
+
+            return iRet;
+        }
+        /// <summary>
+        /// Passes the string to the shell, so a URI launches its registered handler. True means no
+        /// exception was thrown.
+        /// </summary>
+        public static bool StartProcessByProtocol(string strProtocol)
+        {
+            bool bSucceeded = false;
+
+            Logger.Info("[StartProcessByProtocol] Start Process by protocol begin.");
+
+            if (string.IsNullOrWhiteSpace(strProtocol))
+            {
+                return bSucceeded;
+            }
+
+            try
+            {
+                Process.Start(strProtocol);
+                bSucceeded = true;
+            }
+            catch (Exception ex)
+            {
+                Logger.Error("[StartProcessByProtocol] Start process exceptin hanppend." + ex.Message);
+            }
+
+            return bSucceeded;
+        }
+    }
+}
