@@ -1,5 +1,5 @@
-using Lenovo.VantageService.Utilities.Contract;
-using Lenovo.VantageService.Utilities.LogUtil;
+using Evritra.VantageService.Utilities.Contract;
+using Evritra.VantageService.Utilities.LogUtil;
 using BatteryWidgetAddin.PayloadTypes;
 using BatteryWidgetAddin.PayloadTypes.Response;
 using System;

@@ -5,8 +5,8 @@ using BatteryWidgetAddin.PayloadTypes;
 using BatteryWidgetAddin.PayloadTypes.Response;
 using BatteryWidgetAddin.Util;
 
-using Lenovo.VantageService.Utilities.Contract;
-using Lenovo.VantageService.Utilities.LogUtil;
+using Evritra.VantageService.Utilities.Contract;
+using Evritra.VantageService.Utilities.LogUtil;
 
 namespace BatteryWidgetAddin.ContractHandlers
 {

@@ -3,13 +3,13 @@ using System.ComponentModel.Composition;
 
 using BatteryWidgetAddin.Entry.Dispatcher;
 
-using Lenovo.Vantage.Addin;
-using Lenovo.VantageService.Utilities.Addin;
-using Lenovo.VantageService.Utilities.Contract;
-using Lenovo.VantageService.Utilities.EventHub.EventArgs;
-using Lenovo.VantageService.Utilities.LogUtil;
+using Evritra.Vantage.Addin;
+using Evritra.VantageService.Utilities.Addin;
+using Evritra.VantageService.Utilities.Contract;
+using Evritra.VantageService.Utilities.EventHub.EventArgs;
+using Evritra.VantageService.Utilities.LogUtil;
 
-using EventArgs = Lenovo.VantageService.Utilities.EventHub.EventArgs;
+using EventArgs = Evritra.VantageService.Utilities.EventHub.EventArgs;
 
 namespace BatteryWidgetAddin.Entry
 {

@@ -1,5 +1,5 @@
 using Newtonsoft.Json;
-using Lenovo.VantageService.Utilities.SerializeUtil;
+using Evritra.VantageService.Utilities.SerializeUtil;
 
 namespace BatteryWidgetAddin.PayloadTypes
 {

@@ -1,6 +1,6 @@
 using System;
 using Newtonsoft.Json;
-using Lenovo.VantageService.Utilities.SerializeUtil;
+using Evritra.VantageService.Utilities.SerializeUtil;
 
 namespace BatteryWidgetAddin.PayloadTypes
 {

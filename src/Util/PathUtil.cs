@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Reflection;
 
 namespace BatteryWidgetAddin.Util
@@ -18,9 +19,9 @@ namespace BatteryWidgetAddin.Util
         public static String GetWidgetHostDir()
         {
             String addinPath = Assembly.GetExecutingAssembly().Location;
-            // Takes everything up to the last backslash of the assembly location, then appends
-            // "\BatteryWidgetHost\". The result ends with a backslash.
-            return (addinPath.Substring(0, addinPath.LastIndexOf('\\')) + @"\" + HostName + @"\");
+            // Takes everything up to the last directory separator of the assembly location, then
+            // appends the BatteryWidgetHost folder. The result ends with a separator.
+            return (addinPath.Substring(0, addinPath.LastIndexOf(Path.DirectorySeparatorChar)) + Path.DirectorySeparatorChar + HostName + Path.DirectorySeparatorChar);
         }
 
         /// <summary>
@@ -30,8 +31,8 @@ namespace BatteryWidgetAddin.Util
         public static String GetWidgetHostExePath()
         {
             String addinPath = Assembly.GetExecutingAssembly().Location;
-            String realPath = addinPath.Substring(0, addinPath.LastIndexOf('\\'));
-            return (realPath + @"\" + HostName + @"\" + HostExeName);
+            String realPath = addinPath.Substring(0, addinPath.LastIndexOf(Path.DirectorySeparatorChar));
+            return (realPath + Path.DirectorySeparatorChar + HostName + Path.DirectorySeparatorChar + HostExeName);
         }
 
         /// <summary>

@@ -1,8 +1,8 @@
 using System;
 using System.Diagnostics;
-using Lenovo.VantageService.Utilities.LogUtil;
+using Evritra.VantageService.Utilities.LogUtil;
 using System.IO;
-using Lenovo.CertificateValidation;
+using Evritra.CertificateValidation;
 
 namespace BatteryWidgetAddin.Util
 {

@@ -1,5 +1,5 @@
-using Lenovo.VantageService.Utilities.EventHub.EventArgs;
-using Lenovo.VantageService.Utilities.LogUtil;
+using Evritra.VantageService.Utilities.EventHub.EventArgs;
+using Evritra.VantageService.Utilities.LogUtil;
 using BatteryWidgetAddin.Util;
 using System;
 

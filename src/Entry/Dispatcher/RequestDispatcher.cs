@@ -3,8 +3,8 @@ using System.Collections.Generic;
 
 using BatteryWidgetAddin.ContractHandlers;
 
-using Lenovo.VantageService.Utilities.Contract;
-using Lenovo.VantageService.Utilities.LogUtil;
+using Evritra.VantageService.Utilities.Contract;
+using Evritra.VantageService.Utilities.LogUtil;
 
 namespace BatteryWidgetAddin.Entry.Dispatcher
 {

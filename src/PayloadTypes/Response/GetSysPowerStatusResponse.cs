@@ -1,6 +1,6 @@
 using Newtonsoft.Json;
 
-using Lenovo.VantageService.Utilities.SerializeUtil;
+using Evritra.VantageService.Utilities.SerializeUtil;
 
 namespace BatteryWidgetAddin.PayloadTypes.Response
 {
