@@ -18,7 +18,8 @@ namespace ExampleHost
     {
         public static int Main(string[] args)
         {
-            if (args.Length < 2 && (args.Length == 0 || args[0] != "logon"))
+            bool logon = args.Length == 1 && args[0] == "logon";
+            if (!logon && args.Length < 2)
             {
                 Console.Error.WriteLine("usage: ExampleHost CONTRACT COMMAND [PAYLOAD] | ExampleHost logon");
                 return 2;
@@ -31,7 +32,7 @@ namespace ExampleHost
             using (var container = new CompositionContainer(new DirectoryCatalog(folder, "BatteryWidgetAddin.dll")))
             {
                 IAddin addin = container.GetExportedValue<IAddin>();
-                if (args[0] == "logon")
+                if (logon)
                 {
                     addin.OnSessionChange(new SessionChangeEventArgs { Trigger = SessionChangeTrigger.SessionLogon });
                     return 0;

@@ -71,7 +71,7 @@ namespace Windows.System.Power
         {
             string amount = Read(battery, amountFile);
             string rate = Read(battery, rateFile);
-            if (amount == null || rate == null || double.Parse(rate) == 0)
+            if (amount == null || rate == null || rate == "0")
             {
                 return null;
             }
