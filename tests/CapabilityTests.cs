@@ -35,9 +35,10 @@ namespace BatteryWidgetAddin.Tests
             string[] parts = ITSDriverKey.Split('\\');
             for (int i = 1; i <= parts.Length && createdKey == null; i++)
             {
-                using (RegistryKey existing = Registry.LocalMachine.OpenSubKey(string.Join("\\", parts, 0, i)))
+                string key = string.Join("\\", parts, 0, i);
+                using (RegistryKey existing = Registry.LocalMachine.OpenSubKey(key))
                 {
-                    createdKey = existing == null ? string.Join("\\", parts, 0, i) : null;
+                    createdKey = existing == null ? key : null;
                 }
             }
         }
