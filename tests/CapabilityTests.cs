@@ -78,9 +78,12 @@ namespace BatteryWidgetAddin.Tests
         {
             Install(0x5000, "x64");
             Assert.Equal("true", AddinHost.Send("Get-BatteryWidgetCapability").Payload);
+            // Each probe opens the EM device and must leave no file open behind it.
+            int openFiles = Directory.GetFiles("/proc/self/fd").Length;
             Response rsp = AddinHost.Send("Get-BatteryWidgetCapabilityEx");
             Assert.Equal(0, rsp.ErrorCode);
             Assert.Equal("{\"IsAvailable\":true,\"SupportMode\":0}", rsp.Payload);
+            Assert.Equal(openFiles, Directory.GetFiles("/proc/self/fd").Length);
         }
 
         [Fact]

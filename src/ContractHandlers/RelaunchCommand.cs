@@ -15,22 +15,23 @@ namespace BatteryWidgetAddin.ContractHandlers
         /// </summary>
         public static Response Handle(string payload, Action<Response> progressCallback = null)
         {
+            int errorCode = -1;
             try
             {
                 Logger.Info("Relaunch command received.");
-                DisableCommand.Handle(string.Empty, null);
-                EnableCommand.Handle(string.Empty, null);
+                int disableErrorCode = DisableCommand.Handle(string.Empty, null).ErrorCode;
+                int enableErrorCode = EnableCommand.Handle(string.Empty, null).ErrorCode;
+                errorCode = disableErrorCode != 0 ? disableErrorCode : enableErrorCode;
             }
             catch (Exception ex)
             {
-                // If Disable throws, Enable is skipped. The response is still ErrorCode 0 either
-                // way.
+                // If Disable throws, Enable is skipped, and the response reports ErrorCode -1.
                 Logger.Error("Exception while handling relaunch command. ErrMsg: " + ex.Message);
             }
 
             return new Response()
             {
-                ErrorCode = 0,
+                ErrorCode = errorCode,
                 Type = ResponseType.Event,
                 Payload = string.Empty
             };

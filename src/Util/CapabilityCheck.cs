@@ -87,13 +87,13 @@ namespace BatteryWidgetAddin.Util
         {
             // Success means the device can be opened for read and write.
             IntPtr hDevice = NativeMethods.CreateFile(EnergyDrv, GENERIC_READ | GENERIC_WRITE, FILE_SHARE_READ | FILE_SHARE_WRITE, 0, CREATE_ALWAYS, FILE_ATTRIBUTE_NORMAL, 0);
-            // The returned handle is never closed, so each call leaves one device handle open.
             if (hDevice == new IntPtr(INVALID_HANDLE_VALUE))
             {
                 Logger.Error($"[Handle] EM Driver is not OK. Failed errorCode = {Marshal.GetLastWin32Error()}");
                 return false;
             }
 
+            NativeMethods.CloseHandle(hDevice);
             return true;
         }
 

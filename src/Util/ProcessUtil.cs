@@ -66,6 +66,7 @@ namespace BatteryWidgetAddin.Util
                 Logger.Error("[StartProcess] Start process exceptin hanppend." + ex.Message);
             }
 
+            processClient.Dispose();
             return bSucceeded;
         }
 
@@ -100,13 +101,20 @@ namespace BatteryWidgetAddin.Util
                 Process[] processes = Process.GetProcessesByName(strProcessName);
                 foreach (Process process in processes)
                 {
-                    // Reading MainModule on an inaccessible process throws. The outer catch then
-                    // ends the whole loop, and processes later in the list are not killed.
-                    if (currProceses.SessionId == process.SessionId &&
-                        strExePath == process.MainModule.FileName &&
-                        !process.HasExited)
+                    // Reading MainModule on an inaccessible process throws. That process is
+                    // skipped, and processes later in the list are still killed.
+                    try
                     {
-                        process.Kill();
+                        if (currProceses.SessionId == process.SessionId &&
+                            strExePath == process.MainModule.FileName &&
+                            !process.HasExited)
+                        {
+                            process.Kill();
+                        }
+                    }
+                    catch (Exception ex)
+                    {
+                        Logger.Error("[KillProcessByName] Kill ProcessByName exceptin hanppend." + ex.Message);
                     }
                 }
             }
@@ -151,12 +159,22 @@ namespace BatteryWidgetAddin.Util
                 Process[] processes = Process.GetProcessesByName(strProcessName);
                 foreach (Process process in processes)
                 {
-                    if (currProceses.SessionId == process.SessionId &&
-                        strExePath == process.MainModule.FileName &&
-                        !process.HasExited)
+                    // An inaccessible process sets the error status, which a running host later
+                    // in the list still turns into Alive.
+                    try
                     {
-                        iRet = (int)EHostStatus.Alive;
-                        break;
+                        if (currProceses.SessionId == process.SessionId &&
+                            strExePath == process.MainModule.FileName &&
+                            !process.HasExited)
+                        {
+                            iRet = (int)EHostStatus.Alive;
+                            break;
+                        }
+                    }
+                    catch (Exception ex)
+                    {
+                        Logger.Error("[KillProcessByName] Kill ProcessByName exceptin hanppend." + ex.Message);
+                        iRet = (int)EHostStatus.StatusGetError;
                     }
                 }
             }

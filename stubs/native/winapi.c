@@ -49,6 +49,11 @@ intptr_t OpenServiceA(intptr_t manager, const char *service, uint32_t desired_ac
     return path_in("WINAPI_SERVICE_DIR", service, path, sizeof path) && access(path, F_OK) == 0 ? 2 : 0;
 }
 
+int CloseHandle(intptr_t handle)
+{
+    return close((int)handle) == 0;
+}
+
 int CloseServiceHandle(intptr_t handle)
 {
     return 1;
