@@ -97,7 +97,7 @@ namespace BatteryWidgetAddin.Util
 
             try
             {
-                Process currProceses = Process.GetCurrentProcess();
+                Process currentProcess = Process.GetCurrentProcess();
                 Process[] processes = Process.GetProcessesByName(strProcessName);
                 foreach (Process process in processes)
                 {
@@ -105,7 +105,7 @@ namespace BatteryWidgetAddin.Util
                     // skipped, and processes later in the list are still killed.
                     try
                     {
-                        if (currProceses.SessionId == process.SessionId &&
+                        if (currentProcess.SessionId == process.SessionId &&
                             strExePath == process.MainModule.FileName &&
                             !process.HasExited)
                         {
@@ -137,25 +137,25 @@ namespace BatteryWidgetAddin.Util
             if (string.IsNullOrWhiteSpace(strProcessName) || string.IsNullOrWhiteSpace(strExePath))
             {
                 Logger.Error("[GetProcessStatusByName]Get process status param is error.]");
-                return (int)iRet;
+                return iRet;
             }
 
             if (!File.Exists(strExePath))
             {
                 Logger.Error("[GetProcessStatusByName] Battery widgit addin host execute path ie not exists.");
-                return (int)iRet;
+                return iRet;
             }
             else if (FileValidator.GetTrustStatus(strExePath) != TrustStatus.Valid) //Enable Signature Validator.
             {
                 Logger.Error("[KillProcessByName] File Validator get file trust is error.");
-                return (int)iRet;
+                return iRet;
             }
 
             try
             {
                 // Starts as Dead, so an empty process list reports Dead.
                 iRet = (int)EHostStatus.Dead;
-                Process currProceses = Process.GetCurrentProcess();
+                Process currentProcess = Process.GetCurrentProcess();
                 Process[] processes = Process.GetProcessesByName(strProcessName);
                 foreach (Process process in processes)
                 {
@@ -163,7 +163,7 @@ namespace BatteryWidgetAddin.Util
                     // in the list still turns into Alive.
                     try
                     {
-                        if (currProceses.SessionId == process.SessionId &&
+                        if (currentProcess.SessionId == process.SessionId &&
                             strExePath == process.MainModule.FileName &&
                             !process.HasExited)
                         {
