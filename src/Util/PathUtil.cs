@@ -44,8 +44,7 @@ namespace BatteryWidgetAddin.Util
             // These Test variants use the assembly version as a folder under ProgramData instead
             // of the add-in's own location.
             String versionNumber = Assembly.GetExecutingAssembly().GetName().Version.ToString();
-            String addinPath = "%PROGRAMDATA%";
-            return (Environment.ExpandEnvironmentVariables(addinPath) + @"\Lenovo\Vantage\Addins\BatteryWidgetAddin\" + versionNumber + @"\" + HostName + @"\");
+            return (Environment.ExpandEnvironmentVariables("%PROGRAMDATA%") + @"\Lenovo\Vantage\Addins\BatteryWidgetAddin\" + versionNumber + @"\" + HostName + @"\");
         }
 
         /// <summary>
@@ -55,8 +54,7 @@ namespace BatteryWidgetAddin.Util
         public static String GetWidgetHostExePathTest()
         {
             String versionNumber = Assembly.GetExecutingAssembly().GetName().Version.ToString();
-            String addinPath = "%PROGRAMDATA%";
-            return (Environment.ExpandEnvironmentVariables(addinPath) + @"\Lenovo\Vantage\Addins\BatteryWidgetAddin\" + versionNumber + @"\" + HostName + @"\" + HostExeName);
+            return (Environment.ExpandEnvironmentVariables("%PROGRAMDATA%") + @"\Lenovo\Vantage\Addins\BatteryWidgetAddin\" + versionNumber + @"\" + HostName + @"\" + HostExeName);
         }
 
         public static String GetHostName()

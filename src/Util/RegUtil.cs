@@ -27,8 +27,7 @@ namespace BatteryWidgetAddin.Util
                     return false;
                 }
 
-                using (RegistryKey regKey = Registry.CurrentUser.OpenSubKey(
-                    @"Software\Microsoft\Windows\CurrentVersion\Run", false))
+                using (RegistryKey regKey = Registry.CurrentUser.OpenSubKey(RegPath, false))
                 {
                     // A missing Run key and a missing value both give false.
                     return (regKey?.GetValue(strHostName)) != null;
