@@ -16,16 +16,16 @@ namespace BatteryWidgetAddin.ContractHandlers
         {
             Logger.Info("[Handle] GetBatteryWidgetStatus Command Handle begin.");
 
-            Response command = new Response();
-            command.Payload = string.Empty;
-            command.Type = ResponseType.Event;
+            Response rsp = new Response();
+            rsp.Payload = string.Empty;
+            rsp.Type = ResponseType.Event;
 
             try
             {
-                string widgetHostExeName = PathUtil.GetWidgetHostExePath();
+                string strHostPath = PathUtil.GetWidgetHostExePath();
                 // A status of 0 means running; -1 means the check itself failed. Any other value
                 // counts as not running but still reports success.
-                int ret = ProcessUtil.GetProcessStatusByName(PathUtil.GetHostName(), widgetHostExeName);
+                int ret = ProcessUtil.GetProcessStatusByName(PathUtil.GetHostName(), strHostPath);
 
                 GetBatteryWidgetHostStatusResponse respPayload = new GetBatteryWidgetHostStatusResponse()
                 {
@@ -34,17 +34,17 @@ namespace BatteryWidgetAddin.ContractHandlers
 
                 // The payload is set before the -1 check, so a failed check still carries
                 // IsRunning "false".
-                command.Payload = respPayload.ToJson();
-                command.ErrorCode = ret;
+                rsp.Payload = respPayload.ToJson();
+                rsp.ErrorCode = ret;
 
                 if (ret == -1)
                 {
                     Logger.Error("[Handle] GetBatteryWidgetStatus  Command failed");
-                    command.ErrorDesc = "Failed";
-                    return command;
+                    rsp.ErrorDesc = "Failed";
+                    return rsp;
                 }
 
-                command.ErrorDesc = "Succeed";
+                rsp.ErrorDesc = "Succeed";
 
                 Logger.Info("[Handle] GetBatteryWidgetStatus Command Handle Success.");
             }
@@ -55,14 +55,14 @@ namespace BatteryWidgetAddin.ContractHandlers
                     Message = ex.Message
                 };
 
-                command.Payload = respPayload.ToJson();
-                command.ErrorCode = -1;
-                command.ErrorDesc = "Failed";
+                rsp.Payload = respPayload.ToJson();
+                rsp.ErrorCode = -1;
+                rsp.ErrorDesc = "Failed";
 
                 Logger.Error("[Handle] GetBatteryWidgetStatus  Command failed error: " + ex.Message);
             }
 
-            return command;
+            return rsp;
         }
     }
 }

@@ -16,9 +16,9 @@ namespace BatteryWidgetAddin.ContractHandlers
         {
             Logger.Info("[Handle] GetSystemPowerStatus Command Handle begin.");
 
-            Response command = new Response();
-            command.Payload = string.Empty;
-            command.Type = ResponseType.Event;
+            Response rsp = new Response();
+            rsp.Payload = string.Empty;
+            rsp.Type = ResponseType.Event;
 
             try
             {
@@ -31,9 +31,9 @@ namespace BatteryWidgetAddin.ContractHandlers
                     RemainingTime = PowerManager.RemainingDischargeTime.TotalMinutes
                 };
 
-                command.Payload = respPayload.ToJson();
-                command.ErrorCode = 0;
-                command.ErrorDesc = "Succeed";
+                rsp.Payload = respPayload.ToJson();
+                rsp.ErrorCode = 0;
+                rsp.ErrorDesc = "Succeed";
 
                 Logger.Info("[Handle] GetSystemPowerStatus Command Handle Success.");
             }
@@ -44,14 +44,14 @@ namespace BatteryWidgetAddin.ContractHandlers
                     Message = ex.Message
                 };
 
-                command.Payload = respPayload.ToJson();
-                command.ErrorCode = -1;
-                command.ErrorDesc = "Failed";
+                rsp.Payload = respPayload.ToJson();
+                rsp.ErrorCode = -1;
+                rsp.ErrorDesc = "Failed";
 
                 Logger.Error("[Handle] GetSystemPowerStatusCommand failed error: " + ex.Message);
             }
 
-            return command;
+            return rsp;
         }
     }
 }

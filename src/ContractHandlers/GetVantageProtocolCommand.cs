@@ -18,7 +18,7 @@ namespace BatteryWidgetAddin.ContractHandlers
         /// </summary>
         public static Response Handle(string payload, Action<Response> progressCallback = null)
         {
-            Response command = new Response()
+            Response rsp = new Response()
             {
                 Type = ResponseType.Event
             };
@@ -67,10 +67,10 @@ namespace BatteryWidgetAddin.ContractHandlers
             {
                 Logger.Info("Exception while handle GetVantageProtocolCommand. ErrMsg: " + ex.Message);
             }
-            command.ErrorCode = 0;
-            command.ErrorDesc = "Succeed";
-            command.Payload = strCommand;
-            return command;
+            rsp.ErrorCode = 0;
+            rsp.ErrorDesc = "Succeed";
+            rsp.Payload = strCommand;
+            return rsp;
         }
     }
 }

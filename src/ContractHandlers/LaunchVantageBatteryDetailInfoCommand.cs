@@ -19,9 +19,9 @@ namespace BatteryWidgetAddin.ContractHandlers
         {
             Logger.Info("[Handle] Launch VantageWidget Command Handle begin.");
 
-            Response command = new Response();
-            command.Payload = string.Empty;
-            command.Type = ResponseType.Event;
+            Response rsp = new Response();
+            rsp.Payload = string.Empty;
+            rsp.Type = ResponseType.Event;
 
             try
             {
@@ -63,9 +63,9 @@ namespace BatteryWidgetAddin.ContractHandlers
                 if (strCommand == string.Empty)
                 {
                     Logger.Error("[Handle] GetBatteryWidgetStatus  Command is empty");
-                    command.ErrorCode = -1;
-                    command.ErrorDesc = "Command is empty";
-                    return command;
+                    rsp.ErrorCode = -1;
+                    rsp.ErrorDesc = "Command is empty";
+                    return rsp;
                 }
 
                 // A launch that reports false is a failure with an empty payload. Only a thrown
@@ -73,12 +73,12 @@ namespace BatteryWidgetAddin.ContractHandlers
                 if (!ProcessUtil.StartProcessByProtocol(strCommand))
                 {
                     Logger.Error("[Handle] GetBatteryWidgetStatus  Command failed");
-                    command.ErrorCode = -1;
-                    command.ErrorDesc = "Failed";
-                    return command;
+                    rsp.ErrorCode = -1;
+                    rsp.ErrorDesc = "Failed";
+                    return rsp;
                 }
-                command.ErrorCode = 0;
-                command.ErrorDesc = "Succeed";
+                rsp.ErrorCode = 0;
+                rsp.ErrorDesc = "Succeed";
 
                 Logger.Info("[Handle] Launch VantageWidget Command Handle Success.");
             }
@@ -89,14 +89,14 @@ namespace BatteryWidgetAddin.ContractHandlers
                     Message = ex.Message
                 };
 
-                command.Payload = respPayload.ToJson();
-                command.ErrorCode = -1;
-                command.ErrorDesc = "Failed";
+                rsp.Payload = respPayload.ToJson();
+                rsp.ErrorCode = -1;
+                rsp.ErrorDesc = "Failed";
 
                 Logger.Error("[Handle] Launch VantageWidget failed error: " + ex.Message);
             }
 
-            return command;
+            return rsp;
         }
     }
 }

@@ -17,7 +17,7 @@ namespace BatteryWidgetAddin.ContractHandlers
         /// </summary>
         public static Response Handle(string payload, Action<Response> progressCallback = null)
         {
-            Response command = new Response()
+            Response rsp = new Response()
             {
                 Payload = string.Empty,
                 Type = ResponseType.Event
@@ -61,13 +61,13 @@ namespace BatteryWidgetAddin.ContractHandlers
                 {
                     Message = ex.Message
                 };
-                command.Payload = respPayload.ToJson();
-                command.ErrorCode = -1;
-                command.ErrorDesc = "Failed";
+                rsp.Payload = respPayload.ToJson();
+                rsp.ErrorCode = -1;
+                rsp.ErrorDesc = "Failed";
                 Logger.Error("[Handle] write battery widget log failed error: " + ex.Message);
             }
 
-            return command;
+            return rsp;
         }
     }
 }
